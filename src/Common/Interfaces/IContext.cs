@@ -1,0 +1,7 @@
+namespace AlneDex.BatchInput.Common.Interfaces
+{
+    public interface IContext
+    {
+        string Name { get; }
+    }
+}

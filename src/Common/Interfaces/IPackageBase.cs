@@ -1,0 +1,7 @@
+namespace AlneDex.BatchInput.Common.Interfaces
+{
+    public interface IPackageBase
+    {
+        IEntityBase GetEntityByName(string name);
+    }
+}
