@@ -383,41 +383,44 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		/// <summary>
-		/// Unlike the other nullable readers, this one has no branch for an absent element. The
-		/// element is dereferenced immediately, so the value is required here and null is never
-		/// returned.
+		/// Returns null when the element is absent. Otherwise the rules match the Guid reader.
 		/// </summary>
 		public static Guid? GetValueFromXElement(this Guid? _this, XElement batchInputElement, IContext context, BatchInputProcessInfo info, string ElementName) {
 			var xElement = batchInputElement.Elements().SingleOrDefault(elemName => elemName.Name.LocalName == ElementName);
-			var firstInnerElem = xElement.Elements().First();
-			if (firstInnerElem.Name.LocalName == "ContextValue") {
-				var xPath = firstInnerElem.Attribute("Path");
-				var contextName = firstInnerElem.Attribute("ContextName");
-				if (xPath == null) {
-					xPath = contextName;
+			if (xElement != null) {
+				var firstInnerElem = xElement.Elements().First();
+				if (firstInnerElem.Name.LocalName == "ContextValue") {
+					var xPath = firstInnerElem.Attribute("Path");
+					var contextName = firstInnerElem.Attribute("ContextName");
+					if (xPath == null) {
+						xPath = contextName;
+					}
+					var curContext = info.CurrentContexts[contextName.Value];
+					if (curContext is XmlElementContext) {
+						XmlElementContext ctx = (XmlElementContext)curContext;
+						XElement result = ctx.GetData(xPath.Value);
+						// Guid.Parse accepts the usual textual forms: 32 hex digits, with or without
+						// hyphens, braces or parentheses. Anything else throws FormatException.
+						return Guid.Parse(result.Value);
+					}
+					else if (curContext is ObjectContext) {
+						return ContextHelper.GetObjectFromObject<Guid>((ObjectContext)curContext, xPath.Value);
+					}
+					else {
+						throw new System.ArgumentException(string.Format("ContextType not yet supported: {0}.", curContext.ToString()));
+					}
 				}
-				var curContext = info.CurrentContexts[contextName.Value];
-				if (curContext is XmlElementContext) {
-					XmlElementContext ctx = (XmlElementContext)curContext;
-					XElement result = ctx.GetData(xPath.Value);
-					// Guid.Parse accepts the usual textual forms: 32 hex digits, with or without
-					// hyphens, braces or parentheses. Anything else throws FormatException.
-					return Guid.Parse(result.Value);
-				}
-				else if (curContext is ObjectContext) {
-					return ContextHelper.GetObjectFromObject<Guid>((ObjectContext)curContext, xPath.Value);
+				else if (firstInnerElem.Name.LocalName == "Parameter") {
+					var nameAttr = firstInnerElem.Attribute("Name");
+					var prmtr = (BatchInputParameter<System.Guid>)info.CurrentParameters[nameAttr.Value];
+					return prmtr.Value;
 				}
 				else {
-					throw new System.ArgumentException(string.Format("ContextType not yet supported: {0}.", curContext.ToString()));
+					return System.Guid.Parse(xElement.Value);
 				}
 			}
-			else if (firstInnerElem.Name.LocalName == "Parameter") {
-				var nameAttr = firstInnerElem.Attribute("Name");
-				var prmtr = (BatchInputParameter<System.Guid>)info.CurrentParameters[nameAttr.Value];
-				return prmtr.Value;
-			}
 			else {
-				return System.Guid.Parse(xElement.Value);
+				return null;
 			}
 		}
 		/// <summary>
