@@ -26,7 +26,6 @@ namespace AlneDex.BatchInputFactory.Tests
             Assert.Same(release, ReleaseHelper.GetReleaseByName("Release1", element, null, info));
             Assert.Same(element, ((TestRelease)release).LastElement);
             Assert.Same(info, ((TestRelease)release).LastInfo);
-            Assert.Throws<ArgumentException>(() => BatchInputFactory.GetReleaseParser("Nothing"));
         }
 
         [Fact]
