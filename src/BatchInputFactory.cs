@@ -23,17 +23,20 @@ namespace AlneDex.BatchInputFactory
         /// Null until the first GetReleaseParser call builds the container from configuration.
         /// </summary>
         private static IApplicationContext ctx = null;
+        private static readonly object ctxLock = new object();
 
         public static IReleaseBase GetReleaseParser(string releaseName)
         {
             try
             {
-                // The null check is not locked, so concurrent first calls may each build a
-                // container and the last assignment wins.
-                if (ctx == null)
+                // The null check is locked, so concurrent first calls build one container.
+                lock (ctxLock)
                 {
-                    String uri1 = ConfigurationManager.AppSettings["BatchInputResources"];
-                    ctx = new XmlApplicationContext(uri1);
+                    if (ctx == null)
+                    {
+                        String uri1 = ConfigurationManager.AppSettings["BatchInputResources"];
+                        ctx = new XmlApplicationContext(uri1);
+                    }
                 }
             }
             catch (Exception ex)
