@@ -1351,25 +1351,17 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static T GetEntityObjectFromXElement<T>(XmlElementContext ctx, string path, BatchInputProcessInfo info, string releaseName, string packageName, string entityName) where T : IBaseEntity {
-			T result = default(T);
-
 			XElement value = ctx.GetData(path);
 			// The element context's MappingFields are passed so the factory can map child elements
 			// to entity fields. The result is cast to T, so it throws InvalidCastException if the
 			// factory builds another type.
-			result = (T)BatchInputFactory.BuildObjectFromXmlElement(releaseName, packageName, entityName, value, ctx.MappingFields);
-
-			return result;
+			return (T)BatchInputFactory.BuildObjectFromXmlElement(releaseName, packageName, entityName, value, ctx.MappingFields);
 		}
 
 		private static T GetEntityObjectFromCsvLine<T>(CsvLineContext ctx, BatchInputProcessInfo info, string releaseName, string packageName, string entityName) where T : IBaseEntity {
-			T result = default(T);
-
 			// CSV entities are built from the whole line, so the Path attribute plays no part for
 			// CSV contexts.
-			result = (T)BatchInputFactory.BuildObjectFromCsvElement(releaseName, packageName, entityName, ctx);
-
-			return result;
+			return (T)BatchInputFactory.BuildObjectFromCsvElement(releaseName, packageName, entityName, ctx);
 		}
 
 		private static List<T> GetEntitiesObjectFromCsvFile<T>(CsvFileContext ctx, BatchInputProcessInfo info, string releaseName, string packageName, string entityName) where T : IBaseEntity {
@@ -1394,14 +1386,11 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static List<T> GetEntitiesObjectFromObject<T>(ObjectContext ctx, string path, BatchInputProcessInfo info) where T : IBaseEntity {
-			List<T> result = null;
-			object x = ctx.GetData(path);
+			object data = ctx.GetData(path);
 			// The data must be a sequence whose static element type is a reference type, for
 			// example List<object> or a list of entity classes. Generic variance does not apply to
 			// value types. Every item must be castable to T.
-			result = ((IEnumerable<object>)x).Select(obj => (T)obj).ToList<T>();
-
-			return result;
+			return ((IEnumerable<object>)data).Select(obj => (T)obj).ToList<T>();
 		}
 
 		/// <summary>
@@ -1439,12 +1428,8 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static long GetLongParametersObjectFromXElement(XmlElementContext ctx, string path, BatchInputProcessInfo info) {
-			long result = 0;
-
 			XElement value = ctx.GetData(path);
-			result = System.Int64.Parse(value.Value);
-
-			return result;
+			return System.Int64.Parse(value.Value);
 		}
 
 		private static List<long> GetLongParametersObjectFromXmlFile(XmlFileContext ctx, string path, BatchInputProcessInfo info) {
@@ -1460,25 +1445,18 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static List<long> GetLongParametersObjectFromObject(ObjectContext ctx, string path, BatchInputProcessInfo info) {
-			List<long> result = null;
-			Object x = ctx.GetData(path);
+			Object data = ctx.GetData(path);
 			// Unboxing needs the exact type: a boxed int in the sequence throws
 			// InvalidCastException here even though int widens to long. A List<long> fails the
 			// outer cast, because variance does not cover value types, so the sequence must be,
 			// for example, a List<object> of boxed longs.
-			result = ((IEnumerable<Object>)x).Select(obj => (long)obj).ToList<long>();
-
-			return result;
+			return ((IEnumerable<Object>)data).Select(obj => (long)obj).ToList<long>();
 		}
 
 		private static long GetLongParametersObjectFromCsvLine(CsvLineContext ctx, BatchInputProcessInfo info, string ElementName) {
-			long result = 0;
-
 			// The CSV column is chosen by ElementName, so the column header must equal the
 			// definition element's name.
-			result = Int64.Parse(ctx.GetFieldByName(ElementName));
-
-			return result;
+			return Int64.Parse(ctx.GetFieldByName(ElementName));
 		}
 
 		private static List<long> GetLongParametersObjectFromCsvFile(CsvFileContext ctx, BatchInputProcessInfo info, string ElementName) {
@@ -1523,12 +1501,8 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static float GetFloatParametersObjectFromXElement(XmlElementContext ctx, string path, BatchInputProcessInfo info) {
-			float result = 0;
-
 			XElement value = ctx.GetData(path);
-			result = Single.Parse(value.Value);
-
-			return result;
+			return Single.Parse(value.Value);
 		}
 
 		private static List<float> GetFloatParametersObjectFromXmlFile(XmlFileContext ctx, string path, BatchInputProcessInfo info) {
@@ -1542,20 +1516,13 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static List<float> GetFloatParametersObjectFromObject(ObjectContext ctx, string path, BatchInputProcessInfo info) {
-			List<float> result = null;
-			Object x = ctx.GetData(path);
+			Object data = ctx.GetData(path);
 			// Each item must be a boxed float. A boxed double or int throws InvalidCastException.
-			result = ((IEnumerable<Object>)x).Select(obj => (float)obj).ToList<float>();
-
-			return result;
+			return ((IEnumerable<Object>)data).Select(obj => (float)obj).ToList<float>();
 		}
 
 		private static float GetFloatParametersObjectFromCsvLine(CsvLineContext ctx, BatchInputProcessInfo info, string ElementName) {
-			float result = 0;
-
-			result = float.Parse(ctx.GetFieldByName(ElementName));
-
-			return result;
+			return float.Parse(ctx.GetFieldByName(ElementName));
 		}
 
 		private static List<float> GetFloatParametersObjectFromCsvFile(CsvFileContext ctx, BatchInputProcessInfo info, string ElementName) {
@@ -1601,12 +1568,8 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static DateTime GetDateTimeParametersObjectFromXElement(XmlElementContext ctx, string path, BatchInputProcessInfo info) {
-			DateTime result = default(DateTime);
-
 			XElement value = ctx.GetData(path);
-			result = DateTime.Parse(value.Value);
-
-			return result;
+			return DateTime.Parse(value.Value);
 		}
 
 		private static List<DateTime> GetDateTimeParametersObjectFromXmlFile(XmlFileContext ctx, string path, BatchInputProcessInfo info) {
@@ -1620,20 +1583,13 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static List<DateTime> GetDateTimeParametersObjectFromObject(ObjectContext ctx, string path, BatchInputProcessInfo info) {
-			List<DateTime> result = null;
-			Object x = ctx.GetData(path);
+			Object data = ctx.GetData(path);
 			// Each item must be a boxed DateTime. Strings are not parsed here.
-			result = ((IEnumerable<Object>)x).Select(obj => (DateTime)obj).ToList<DateTime>();
-
-			return result;
+			return ((IEnumerable<Object>)data).Select(obj => (DateTime)obj).ToList<DateTime>();
 		}
 
 		private static DateTime GetDateTimeParametersObjectFromCsvLine(CsvLineContext ctx, BatchInputProcessInfo info, string ElementName) {
-			DateTime result = default(DateTime);
-
-			result = DateTime.Parse(ctx.GetFieldByName(ElementName));
-
-			return result;
+			return DateTime.Parse(ctx.GetFieldByName(ElementName));
 		}
 
 		private static List<DateTime> GetDateTimeParametersObjectFromCsvFile(CsvFileContext ctx, BatchInputProcessInfo info, string ElementName) {
@@ -1679,12 +1635,8 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static String GetStringParametersObjectFromXElement(XmlElementContext ctx, string path, BatchInputProcessInfo info) {
-			String result = null;
-
 			XElement value = ctx.GetData(path);
-			result = value.Value;
-
-			return result;
+			return value.Value;
 		}
 
 		private static List<string> GetStringParametersObjectFromXmlFile(XmlFileContext ctx, string path, BatchInputProcessInfo info) {
@@ -1698,21 +1650,14 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static List<string> GetStringParametersObjectFromObject(ObjectContext ctx, string path, BatchInputProcessInfo info) {
-			List<String> result = null;
-			Object x = ctx.GetData(path);
+			Object data = ctx.GetData(path);
 			// Each item must be a string or null. Any other reference type throws
 			// InvalidCastException, because this cast does not call ToString().
-			result = ((IEnumerable<Object>)x).Select(obj => (string)obj).ToList<string>();
-
-			return result;
+			return ((IEnumerable<Object>)data).Select(obj => (string)obj).ToList<string>();
 		}
 
 		private static String GetStringParametersObjectFromCsvLine(CsvLineContext ctx, BatchInputProcessInfo info, string ElementName) {
-			String result = null;
-
-			result = ctx.GetFieldByName(ElementName);
-
-			return result;
+			return ctx.GetFieldByName(ElementName);
 		}
 
 		private static List<string> GetStringParametersObjectFromCsvFile(CsvFileContext ctx, BatchInputProcessInfo info, string ElementName) {
@@ -1758,12 +1703,8 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static bool GetBooleanParametersObjectFromXElement(XmlElementContext ctx, string path, BatchInputProcessInfo info) {
-			bool result = false;
-
 			XElement value = ctx.GetData(path);
-			result = Boolean.Parse(value.Value);
-
-			return result;
+			return Boolean.Parse(value.Value);
 		}
 
 		private static List<bool> GetBooleanParametersObjectFromXmlFile(XmlFileContext ctx, string path, BatchInputProcessInfo info) {
@@ -1777,20 +1718,13 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static List<bool> GetBooleanParametersObjectFromObject(ObjectContext ctx, string path, BatchInputProcessInfo info) {
-			List<bool> result = null;
-			Object x = ctx.GetData(path);
+			Object data = ctx.GetData(path);
 			// Each item must be a boxed bool.
-			result = ((IEnumerable<Object>)x).Select(obj => (bool)obj).ToList<bool>();
-
-			return result;
+			return ((IEnumerable<Object>)data).Select(obj => (bool)obj).ToList<bool>();
 		}
 
 		private static bool GetBooleanParametersObjectFromCsvLine(CsvLineContext ctx, BatchInputProcessInfo info, string ElementName) {
-			bool result = false;
-
-			result = Boolean.Parse(ctx.GetFieldByName(ElementName));
-
-			return result;
+			return Boolean.Parse(ctx.GetFieldByName(ElementName));
 		}
 
 		private static List<bool> GetBooleanParametersObjectFromCsvFile(CsvFileContext ctx, BatchInputProcessInfo info, string ElementName) {
@@ -1835,12 +1769,8 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static int GetIntParametersObjectFromXElement(XmlElementContext ctx, string path, BatchInputProcessInfo info) {
-			int result = 0;
-
 			XElement value = ctx.GetData(path);
-			result = Int32.Parse(value.Value);
-
-			return result;
+			return Int32.Parse(value.Value);
 		}
 
 		private static List<int> GetIntParametersObjectFromXmlFile(XmlFileContext ctx, string path, BatchInputProcessInfo info) {
@@ -1854,20 +1784,13 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static List<int> GetIntParametersObjectFromObject(ObjectContext ctx, string path, BatchInputProcessInfo info) {
-			List<int> result = null;
-			Object x = ctx.GetData(path);
+			Object data = ctx.GetData(path);
 			// Each item must be a boxed int. A boxed long or short throws InvalidCastException.
-			result = ((IEnumerable<Object>)x).Select(obj => (int)obj).ToList<int>();
-
-			return result;
+			return ((IEnumerable<Object>)data).Select(obj => (int)obj).ToList<int>();
 		}
 
 		private static int GetIntParametersObjectFromCsvLine(CsvLineContext ctx, BatchInputProcessInfo info, string ElementName) {
-			int result = 0;
-
-			result = Int32.Parse(ctx.GetFieldByName(ElementName));
-
-			return result;
+			return Int32.Parse(ctx.GetFieldByName(ElementName));
 		}
 
 		private static List<int> GetIntParametersObjectFromCsvFile(CsvFileContext ctx, BatchInputProcessInfo info, string ElementName) {
@@ -1911,12 +1834,8 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static System.Guid GetGuidParametersObjectFromXElement(XmlElementContext ctx, string path, BatchInputProcessInfo info) {
-			System.Guid result = default(System.Guid);
-
 			XElement value = ctx.GetData(path);
-			result = System.Guid.Parse(value.Value);
-
-			return result;
+			return System.Guid.Parse(value.Value);
 		}
 
 		private static List<Guid> GetGuidParametersObjectFromXmlFile(XmlFileContext ctx, string path, BatchInputProcessInfo info) {
@@ -1930,20 +1849,13 @@ namespace AlneDex.BatchInputFactory {
 		}
 
 		private static List<Guid> GetGuidParametersObjectFromObject(ObjectContext ctx, string path, BatchInputProcessInfo info) {
-			List<System.Guid> result = null;
-			Object x = ctx.GetData(path);
+			Object data = ctx.GetData(path);
 			// Each item must be a boxed Guid. Guid strings are not parsed here.
-			result = ((IEnumerable<Object>)x).Select(obj => (System.Guid)obj).ToList<Guid>();
-
-			return result;
+			return ((IEnumerable<Object>)data).Select(obj => (System.Guid)obj).ToList<Guid>();
 		}
 
 		private static Guid GetGuidParametersObjectFromCsvLine(CsvLineContext ctx, BatchInputProcessInfo info, string ElementName) {
-			System.Guid result = default(System.Guid);
-
-			result = System.Guid.Parse(ctx.GetFieldByName(ElementName));
-
-			return result;
+			return System.Guid.Parse(ctx.GetFieldByName(ElementName));
 		}
 
 		private static List<Guid> GetGuidParametersObjectFromCsvFile(CsvFileContext ctx, BatchInputProcessInfo info, string ElementName) {
