@@ -34,8 +34,8 @@ namespace AlneDex.BatchInputFactory
                 {
                     if (ctx == null)
                     {
-                        String uri1 = ConfigurationManager.AppSettings["BatchInputResources"];
-                        ctx = new XmlApplicationContext(uri1);
+                        String resourcesUri = ConfigurationManager.AppSettings["BatchInputResources"];
+                        ctx = new XmlApplicationContext(resourcesUri);
                     }
                 }
             }
@@ -54,17 +54,14 @@ namespace AlneDex.BatchInputFactory
 
         public static string RunBatchInput(string releaseName, string fileId, string[] owners, string[] ownerTypes, string userCode, string companyCode, Dictionary<string, Object> parameters, Fenlalio.CommonLibrary.BusinessTransactions.ProcessInfo pInfo, Fenlalio.CommonLibrary.BusinessTransactions.ApplicationInfo aInfo)
         {
-            byte[] result = null;
             AlneDex.Archive.Client.ClientArchive archiveClient = new AlneDex.Archive.Client.ClientArchive();
 
-            result = archiveClient.RetrieveFileData(fileId, owners, ownerTypes);
+            byte[] contents = archiveClient.RetrieveFileData(fileId, owners, ownerTypes);
 
             // Archive bytes are always decoded as UTF-8, whatever encoding the file declares.
-            string fileContents = Encoding.UTF8.GetString(result);
+            string fileContents = Encoding.UTF8.GetString(contents);
 
-            String reqResult = parser.ExecuteXmlString(fileContents, parameters, userCode, companyCode, null, owners, ownerTypes, pInfo, aInfo);
-
-            return reqResult;
+            return parser.ExecuteXmlString(fileContents, parameters, userCode, companyCode, null, owners, ownerTypes, pInfo, aInfo);
         }
 
         public static
