@@ -898,7 +898,7 @@ namespace AlneDex.BatchInputFactory {
 				}
 			}
 			else {
-				return System.Guid.Parse("00000000-0000-0000-0000-000000000000");
+				return System.Guid.Empty;
 			}
 		}
 
@@ -1092,7 +1092,7 @@ namespace AlneDex.BatchInputFactory {
 		/// Returns null when the element is absent and also when it has no children. Otherwise it
 		/// returns one bool per value read from each ContextValue.
 		/// </summary>
-		public static Fenlalio.CommonLibrary.Collections.CustomList<bool> GetValueFromXElement(this CommonLibrary.Collections.CustomList<bool> _this, XElement batchInputElement, IContext ckontext, BatchInputProcessInfo info, string ElementName) {
+		public static Fenlalio.CommonLibrary.Collections.CustomList<bool> GetValueFromXElement(this CommonLibrary.Collections.CustomList<bool> _this, XElement batchInputElement, IContext context, BatchInputProcessInfo info, string ElementName) {
 			var xElement = batchInputElement.Elements().SingleOrDefault(elemName => elemName.Name.LocalName == ElementName);
 			if (xElement != null) {
 				CommonLibrary.Collections.CustomList<bool> result = new CommonLibrary.Collections.CustomList<bool>();
